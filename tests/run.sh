@@ -35,7 +35,8 @@ get "$P?Cat=1"
 check "view lists Cat=1's rows, not deleted ones, and offers no deleted category" \
     '[ "$(rows)" = "Rice " ] && grep -q "selected=\"selected\" value=\"1\"" run/page.html && ! grep -q Retired run/page.html'
 post "$P?Cat=1" -d ddlShopCat=2 -d __EVENTTARGET=ddlShopCat
-check "choosing another category lists its rows" '[ "$(rows)" = "Pens " ]'
+check "choosing another category posts back and lists its rows" \
+    'grep -q "__doPostBack(.*ddlShopCat" run/page.html && [ "$(rows)" = "Pens " ]'
 
 post "$P?Cat=1" -d ddlShopCat=2 -d txtShopCatName=Ink -d btnAddShopCatName=Add
 post "$P?Cat=1" -d ddlShopCat=2 -d txtShopCatName=Tape -d btnAddShopCatName=Add
