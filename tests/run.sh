@@ -28,20 +28,20 @@ check "gate sends the visitor to Login.aspx" \
     '[ "$(curl -s -o /dev/null -w "%{redirect_url}" $U/$P)" = "$U/Login.aspx" ]'
 
 mysql selsarex -e "INSERT INTO shopcategoryinfo VALUES (4, 'Retired', 1);
-    INSERT INTO shopcategorydata VALUES (1, 1, 'Rice', 0, 0), (2, 2, 'Pens', 0, 0), (1, 3, 'Gone', 0, 1);"
+    INSERT INTO shopcategorydata VALUES (1, 1, 'Rice', 0, 0), (2, 2, 'Pens', 0, 0), (2, 3, 'Gone', 0, 1);"
 get Login.aspx
 post Login.aspx -d txtStaffID=7 -d btnLogin=Sign
-get "$P?Cat=1"
-check "view lists Cat=1's rows, not deleted ones, and offers no deleted category" \
-    '[ "$(rows)" = "Rice " ] && grep -q "selected=\"selected\" value=\"1\"" run/page.html && ! grep -q Retired run/page.html'
-post "$P?Cat=1" -d ddlShopCat=2 -d __EVENTTARGET=ddlShopCat
+get "$P?Cat=2"
+check "view lists Cat=2's rows, not deleted ones, and offers no deleted category" \
+    '[ "$(rows)" = "Pens " ] && grep -q "selected=\"selected\" value=\"2\"" run/page.html && ! grep -q Retired run/page.html'
+post "$P?Cat=2" -d ddlShopCat=1 -d __EVENTTARGET=ddlShopCat
 check "choosing another category posts back and lists its rows" \
-    'grep -q "__doPostBack(.*ddlShopCat" run/page.html && [ "$(rows)" = "Pens " ]'
+    'grep -q "__doPostBack(.*ddlShopCat" run/page.html && [ "$(rows)" = "Rice " ]'
 
-post "$P?Cat=1" -d ddlShopCat=2 -d txtShopCatName=Ink -d btnAddShopCatName=Add
-post "$P?Cat=1" -d ddlShopCat=2 -d txtShopCatName=Tape -d btnAddShopCatName=Add
+post "$P?Cat=2" -d ddlShopCat=2 -d txtShopCatName=Ink -d btnAddShopCatName=Add
+post "$P?Cat=2" -d ddlShopCat=2 -d txtShopCatName=Tape -d btnAddShopCatName=Add
 check "add stores both names with the next IDs" '[ "$(rows)" = "Pens Ink Tape " ] && [ $(link Tape) = $(($(link Ink) + 1)) ]'
-post "$P?Cat=1" -d ddlShopCat=2 -d txtShopCatName= -d btnAddShopCatName=Add
+post "$P?Cat=2" -d ddlShopCat=2 -d txtShopCatName= -d btnAddShopCatName=Add
 check "an empty name adds nothing" '[ "$(rows)" = "Pens Ink Tape " ]'
 
 get "$P?act=d&CatId=$(link Ink)"
