@@ -42,11 +42,17 @@ post "$P?Cat=2" -d ddlShopCat=2 -d txtShopCatName=Ink -d btnAddShopCatName=Add
 post "$P?Cat=2" -d ddlShopCat=2 -d txtShopCatName=Tape -d btnAddShopCatName=Add
 check "add stores both names with the next IDs" '[ "$(rows)" = "Pens Ink Tape " ] && [ $(link Tape) = $(($(link Ink) + 1)) ]'
 post "$P?Cat=2" -d ddlShopCat=2 -d txtShopCatName= -d btnAddShopCatName=Add
-check "an empty name adds nothing" '[ "$(rows)" = "Pens Ink Tape " ]'
+post "$P?Cat=2" -d ddlShopCat=2 -d txtShopCatName=%20%20 -d btnAddShopCatName=Add
+check "an empty name, or one of spaces, adds nothing" '[ "$(rows)" = "Pens Ink Tape " ]'
 
 get "$P?act=d&CatId=$(link Ink)"
 get "$P?Cat=2"
 check "delete takes the row out of the list" '[ "$(rows)" = "Pens Tape " ]'
+post "$P?Cat=2" -d ddlShopCat=2 --data-urlencode "txtShopCatName=Kids' Toys" -d btnAddShopCatName=Add
+check "a name with a quote shows as typed and keeps its delete script whole" \
+    'grep -q ">Kids&#39; Toys</td>" run/page.html && [ -n "$(link "Kids\\\\u0027 Toys")" ]'
+check "the page gives its database connection back" \
+    '[ $(mysql -N -e "SELECT COUNT(*) FROM information_schema.processlist WHERE user = '"'selsarex'"'") -le 1 ]'
 
 echo "$pass passed, $fail failed"
 [ $fail = 0 ]

@@ -52,6 +52,11 @@ public class Preferences_ShopCategoryData : System.Web.UI.Page
 
     }
 
+    protected void Page_Unload(object sender, EventArgs e)
+    {
+        conn.Close();
+    }
+
     protected void DeleteShopCategoryData()
     {
         string sql = " UPDATE shopcategorydata SET Deleted=1 "
@@ -63,7 +68,7 @@ public class Preferences_ShopCategoryData : System.Web.UI.Page
 
     protected void btnAddShopCatName_Click(object sender, EventArgs e)
     {
-        if (txtShopCatName.Text != "")
+        if (txtShopCatName.Text.Trim() != "")
         {
            int shopcatid = GetMaxCategoryDataID();
             string str = " INSERT INTO shopcategorydata VALUES ( \n " +
@@ -107,9 +112,9 @@ public class Preferences_ShopCategoryData : System.Web.UI.Page
         {
             sb.Append("<tr class=\"data\">");
             sb.Append("<td style=\"width:4%; text-align:right;\" class=\"smalltext\">" + (i + 1) + "</td>");
-            sb.Append("<td class=\"smalltext\">" + dtb.Rows[i]["ShopCategoryData"] + "</td>");
+            sb.Append("<td class=\"smalltext\">" + HttpUtility.HtmlEncode(dtb.Rows[i]["ShopCategoryData"].ToString()) + "</td>");
             sb.Append("<td style=\"text-align:center; width:10%;\" class=\"smalltext\">");
-            sb.Append("<a href=\"#\" onclick=\"if(confirm('Do you want to delete " + dtb.Rows[i]["ShopCategoryData"] + " ? ')) window.location='ShopCategoryData.aspx?act=d&CatId=" + dtb.Rows[i]["ShopCategoryDataID"] + "';\"><img src=\"../images/Backoffice/delete.png\" /></a>");
+            sb.Append("<a href=\"#\" onclick=\"if(confirm('Do you want to delete " + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(dtb.Rows[i]["ShopCategoryData"].ToString())) + " ? ')) window.location='ShopCategoryData.aspx?act=d&CatId=" + dtb.Rows[i]["ShopCategoryDataID"] + "';\"><img src=\"../images/Backoffice/delete.png\" /></a>");
             sb.Append("</td>");
             sb.Append("</tr>");
         }
