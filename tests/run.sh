@@ -52,7 +52,7 @@ post "$P?Cat=2" -d ddlShopCat=2 --data-urlencode "txtShopCatName=Kids' Toys" -d 
 check "a name with a quote shows as typed and keeps its delete script whole" \
     'grep -q ">Kids&#39; Toys</td>" run/page.html && [ -n "$(link "Kids\\\\u0027 Toys")" ]'
 check "the page gives its database connection back" \
-    '[ $(mysql -N -e "SELECT COUNT(*) FROM information_schema.processlist WHERE user = '"'selsarex'"'") -le 1 ]'
+    '[ $(mysql -N -e "SELECT COUNT(*) FROM information_schema.processlist WHERE user = \"selsarex\"") -le 1 ]'
 
 echo "$pass passed, $fail failed"
 [ $fail = 0 ]
