@@ -44,7 +44,7 @@ public class Preferences_ShopCategoryData : System.Web.UI.Page
                         break;
                 }
             }
-            GenExpenseDataHtmlTable();
+            GenShopCategoryDataHtmlTable();
 
         }
         else
@@ -80,7 +80,7 @@ public class Preferences_ShopCategoryData : System.Web.UI.Page
             CMD.Parameters.AddWithValue("@ShopCatName", txtShopCatName.Text.Trim());
             CMD.ExecuteNonQuery();
         }
-        GenExpenseDataHtmlTable();
+        GenShopCategoryDataHtmlTable();
     }
 
     protected void Bind_ShopCategoryDDL()
@@ -94,7 +94,7 @@ public class Preferences_ShopCategoryData : System.Web.UI.Page
 
     }
 
-    protected void GenExpenseDataHtmlTable()
+    protected void GenShopCategoryDataHtmlTable()
     {
 
 
