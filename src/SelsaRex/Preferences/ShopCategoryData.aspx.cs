@@ -70,13 +70,13 @@ public class Preferences_ShopCategoryData : System.Web.UI.Page
     {
         if (txtShopCatName.Text.Trim() != "")
         {
-           int shopcatid = GetMaxCategoryDataID();
+           int shopcatdataid = GetMaxCategoryDataID();
             string str = " INSERT INTO shopcategorydata VALUES ( \n " +
                    "@ShopCatID, " +
                    "@ShopCatDataID, @ShopCatName, '0', '0'  ) ";
             MySqlCommand CMD = new MySqlCommand(str, conn);
             CMD.Parameters.AddWithValue("@ShopCatID", ddlShopCat.SelectedValue);
-            CMD.Parameters.AddWithValue("@ShopCatDataID", shopcatid);
+            CMD.Parameters.AddWithValue("@ShopCatDataID", shopcatdataid);
             CMD.Parameters.AddWithValue("@ShopCatName", txtShopCatName.Text.Trim());
             CMD.ExecuteNonQuery();
         }
