@@ -99,8 +99,7 @@ public class Preferences_ShopCategoryData : System.Web.UI.Page
 
 
         StringBuilder sb = new StringBuilder();
-        DataTable dtb = new DataTable();
-        dtb = GetShopCategoryData();
+        DataTable dtb = GetShopCategoryData();
 
         sb.Append("<table style=\"width:99% !important;\" class=\"blue\">");
         sb.Append("<tr>");
